@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class CheckFindPos : MonoBehaviour {
+
+    public Transform limite1;
+    public Transform limite2;
+
+    public MiniMapPoint Showmappos;
+    public string EndPos="FinalPointLoad";
+    public string StartPos = "CarStartPoint";
+	// Use this for initialization
+	void Start () 
+    {
+        Invoke("CheckShow",0.1f);
+	}
+	
+    void CheckShow()
+    {
+        var endpos = GameObject.Find(EndPos);
+        var startpos = GameObject.Find(StartPos);
+
+        if(endpos)
+        {
+           if(CheckInArea(limite1.position,limite2.position,endpos.transform.position))
+            {
+                Showmappos.enabled = true;
+            }
+        }
+    }
+
+    public bool CheckInArea(Vector3 a,Vector3 b,Vector3 c)
+    {
+        return false;
+    }
+
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}
