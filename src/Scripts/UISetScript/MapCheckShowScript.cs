@@ -30,7 +30,7 @@ public class CheckFindPos : MonoBehaviour {
 
     public bool CheckInArea(Vector3 a,Vector3 b,Vector3 c)
     {
-        return false;
+        return c.x >= Mathf.Min(a.x, b.x) && c.x <= Mathf.Max(a.x, b.x) && c.z >= Mathf.Min(a.z, b.z) && c.z <= Mathf.Max(a.z, b.z);
     }
 
 	// Update is called once per frame

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 特殊区域
+/// </summary>
+public class SpecialArea : MonoBehaviour
+{
+}

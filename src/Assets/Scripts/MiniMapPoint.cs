@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 小地图上的点: enabled时显示
+/// </summary>
+public class MiniMapPoint : MonoBehaviour
+{
+}

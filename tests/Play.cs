@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example's ingame scene and runs its frames.</summary>
+static class Play
+{
+    public static CarParkGameRule Start()
+    {
+        CrossPlatformInputManager.SetAxis("Vertical", 0);
+        CrossPlatformInputManager.SetAxis("Horizontal", 0);
+        CrossPlatformInputManager.SetButtonUp("Jump");
+        CarParkGameRule rule = IngameScene.Build();
+        Host.Frame();
+        return rule;
+    }
+
+    /// <summary>Runs frames (driving after the arrow when given the rule) until done, at most that many seconds.</summary>
+    public static bool Until(Func<bool> done, CarParkGameRule driving = null, float seconds = 120)
+    {
+        for (int i = 0; i < seconds * 30 && !done(); i++)
+        {
+            if (driving != null)
+            {
+                Program.Drive(driving);
+            }
+            Host.Frame();
+        }
+        return done();
+    }
+}
