@@ -16,6 +16,7 @@ public static class IngameScene
         GDEDataManager.Init("gde_data");
         LayerMask.layerNames[8] = "Bus";
         RegisterPrefabs();
+        Application.loadedLevelName = "ingameDay";
 
         SmoothFollow camera = new GameObject("Main Camera").AddComponent<SmoothFollow>();
         camera.cameraViews = new[] { View("CarBack", 0, 4, -10), View("Camera1", 0, 8, -14), View("Camera2", 8, 3, 0), View("Inside", 0, 2, 1, true) };

@@ -8,12 +8,13 @@ using Xunit;
 /// <summary>Starts the example's ingame scene and runs its frames.</summary>
 static class Play
 {
-    public static CarParkGameRule Start()
+    public static CarParkGameRule Start(int level = 1)
     {
         CrossPlatformInputManager.SetAxis("Vertical", 0);
         CrossPlatformInputManager.SetAxis("Horizontal", 0);
         CrossPlatformInputManager.SetButtonUp("Jump");
         CarParkGameRule rule = IngameScene.Build();
+        Main.Sington().GetUserData().nowlevel = level;
         Host.Frame();
         return rule;
     }
@@ -30,5 +31,11 @@ static class Play
             Host.Frame();
         }
         return done();
+    }
+
+    /// <summary>Drives to the shown stop and waits until the bus is stopped there.</summary>
+    public static void ToStop(CarParkGameRule rule)
+    {
+        Assert.True(Until(() => !rule.userCar.canControl, rule));
     }
 }

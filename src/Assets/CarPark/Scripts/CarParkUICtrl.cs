@@ -127,6 +127,7 @@ public class CarParkUICtrl : MonoBehaviour
     public void OpenFail()
     {
         if (!isShowFail) {
+            isShowFail = true;
             DarkTonic.MasterAudio.MasterAudio.PlaySound("Fail");
             fail.SetActive(true);
             UITween.ShowTween("Fail");
