@@ -10,13 +10,21 @@ static class Play
 {
     public static CarParkGameRule Start(int level = 1)
     {
-        CrossPlatformInputManager.SetAxis("Vertical", 0);
-        CrossPlatformInputManager.SetAxis("Horizontal", 0);
-        CrossPlatformInputManager.SetButtonUp("Jump");
+        Bare();
         CarParkGameRule rule = IngameScene.Build();
         Main.Sington().GetUserData().nowlevel = level;
         Host.Frame();
         return rule;
+    }
+
+    /// <summary>An empty scene with fresh game data and controls let go.</summary>
+    public static void Bare()
+    {
+        CrossPlatformInputManager.SetAxis("Vertical", 0);
+        CrossPlatformInputManager.SetAxis("Horizontal", 0);
+        CrossPlatformInputManager.SetButtonUp("Jump");
+        Host.Reset();
+        GameDataEditor.GDEDataManager.Init("gde_data");
     }
 
     /// <summary>Runs frames (driving after the arrow when given the rule) until done, at most that many seconds.</summary>

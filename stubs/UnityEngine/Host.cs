@@ -137,12 +137,6 @@ namespace UnityEngine
             Input.keysDown.Clear();
         }
 
-        /// <summary>Runs frames for that many seconds of real time.</summary>
-        public static void Run(float seconds, float dt = 1 / 30f)
-        {
-            for (float t = 0; t < seconds; t += dt) Frame(dt);
-        }
-
         static MonoBehaviour[] Behaviours()
         {
             return Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled && b.gameObject.activeInHierarchy && b).ToArray();

@@ -34,7 +34,6 @@ namespace UnityEngine
             Vector3 d = target - current;
             return d.magnitude <= maxDelta ? target : current + d.normalized * maxDelta;
         }
-        public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
     /// <summary>A rotation; Euler angles apply Z, then X, then Y, as Unity's do.</summary>
@@ -89,7 +88,7 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public static readonly Color white = new Color(1, 1, 1), black = new Color(0, 0, 0), gray = new Color(0.5f, 0.5f, 0.5f);
+        public static readonly Color white = new Color(1, 1, 1), gray = new Color(0.5f, 0.5f, 0.5f);
     }
 
     public struct Bounds

@@ -35,7 +35,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1280, height = 720;
+        public static int width = 1280;
     }
 
     public class Material : Object { }

@@ -127,8 +127,6 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
-
     public class Transform : Component
     {
         public Vector3 localPosition, localScale = Vector3.one;
@@ -151,8 +149,6 @@ namespace UnityEngine
             if (worldPositionStays) { position = pos; rotation = rot; }
         }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string n) { return children.FirstOrDefault(c => c.gameObject.name == n); }
 
         public Vector3 position
@@ -173,6 +169,5 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
         public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
-        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
     }
 }
