@@ -34,7 +34,7 @@ public class LevelTests
             CarParkGameRule rule = Play.Start(level);
             GDELevelDataData data = Main.Sington().GetNowLevelData(level);
             Assert.InRange(rule.time, data.Time - 0.1f, data.Time);
-            Assert.Equal("Bus1", rule.userCar.name);
+            Assert.Equal("Bus1(Clone)", rule.userCar.name);
             Assert.Equal(rule.levelCreator.startPoint.transform.position.z, rule.userCar.transform.position.z);
             Assert.Equal(data.peopleCount.Sum(), rule.peopleList.Count);
             Assert.Equal("0/" + data.peopleCount.Sum(), rule.uiCtrl.goodText.text);
@@ -43,8 +43,8 @@ public class LevelTests
             Assert.False(rule.levelCreator.finalPoint.activeSelf);
             Assert.Equal("CarBack", rule.followCamera.cameraName);
             Play.Until(() => false, null, 2.1f);
-            Assert.NotNull(GameObject.Find(level == 1 ? "Tip1" : "Tip2"));
-            Assert.Null(GameObject.Find(level == 1 ? "Tip2" : "Tip1"));
+            Assert.NotNull(GameObject.Find(level == 1 ? "Tip1(Clone)" : "Tip2(Clone)"));
+            Assert.Null(GameObject.Find(level == 1 ? "Tip2(Clone)" : "Tip1(Clone)"));
         }
     }
 

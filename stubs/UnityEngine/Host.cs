@@ -12,7 +12,7 @@ namespace UnityEngine
     /// <summary>What the engine does between the scripts: the scene, one frame a call, scene loads.</summary>
     public static class Host
     {
-        public static readonly List<GameObject> scene = new List<GameObject>();
+        internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static readonly List<(MonoBehaviour, string, float)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<(MonoBehaviour, Coroutine)> coroutines = new List<(MonoBehaviour, Coroutine)>();
         internal static readonly List<(Object, float)> destroys = new List<(Object, float)>();
@@ -45,6 +45,7 @@ namespace UnityEngine
             GameObject src = original is Component c ? c.gameObject : (GameObject)(Object)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(src, null, map);
+            copy.name += "(Clone)";
             foreach (Component comp in map.Values.OfType<Component>().Where(x => !(x is Transform))) Remap(comp, map);
             if (wake) copy.Wake();
             return (T)map[original];

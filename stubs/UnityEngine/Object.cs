@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public sealed class GameObject : Object
     {
-        public readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
         public Transform transform;
         public int layer;
         internal bool active = true, inScene, dontDestroy;
