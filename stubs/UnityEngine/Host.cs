@@ -76,7 +76,7 @@ namespace UnityEngine
 
         static void Remap(object target, Dictionary<Object, Object> map)
         {
-            for (Type t = target.GetType(); t != typeof(Component); t = t.BaseType)
+            for (Type t = target.GetType(); t != null && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object v = f.GetValue(target);
@@ -93,7 +93,7 @@ namespace UnityEngine
                         foreach (object e in l) nl.Add(e is Object eo && map.ContainsKey(eo) ? map[eo] : e);
                         f.SetValue(target, nl);
                     }
-                    else if (v != null && v.GetType().IsClass && v.GetType().IsSerializable && !(v is string) && !(v is Array) && !(v is Delegate))
+                    else if (v != null && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && v.GetType().Assembly == typeof(Object).Assembly && !(v is Delegate))
                     {
                         object nv = memberwiseClone.Invoke(v, null);
                         Remap(nv, map);
