@@ -10,7 +10,7 @@ static class Play
 {
     public static CarParkGameRule Start(int level = 1)
     {
-        Bare();
+        ReleaseControls();
         CarParkGameRule rule = IngameScene.Build();
         Main.Sington().GetUserData().nowlevel = level;
         Host.Frame();
@@ -20,11 +20,16 @@ static class Play
     /// <summary>An empty scene with fresh game data and controls let go.</summary>
     public static void Bare()
     {
+        ReleaseControls();
+        Host.Reset();
+        GameDataEditor.GDEDataManager.Init("gde_data");
+    }
+
+    static void ReleaseControls()
+    {
         CrossPlatformInputManager.SetAxis("Vertical", 0);
         CrossPlatformInputManager.SetAxis("Horizontal", 0);
         CrossPlatformInputManager.SetButtonUp("Jump");
-        Host.Reset();
-        GameDataEditor.GDEDataManager.Init("gde_data");
     }
 
     /// <summary>Runs frames (driving after the arrow when given the rule) until done, at most that many seconds.</summary>

@@ -282,11 +282,13 @@ public class SceneScriptTests
     {
         Play.Bare();
         ShowBusStop stop = Make<ShowBusStop>();
-        Make<Transform>("BusStop", stop.gameObject).gameObject.SetActive(false);
+        GameObject sign = new GameObject("BusStop");
+        sign.transform.parent = stop.transform;
+        sign.SetActive(false);
         stop.parkArea = new GameObject("ParkArea").transform;
         stop.Yoffect = 2;
         stop.SetShow(true);
-        Assert.True(stop.transform.FindChild("BusStop").gameObject.activeSelf);
+        Assert.True(sign.activeSelf);
         Assert.Equal(2, stop.parkArea.position.y);
         UITween shake = Make<UITween>("Shake");
         shake.tweenName = "Shake";
