@@ -8,19 +8,19 @@ public class BroadcastScript : MonoBehaviour
     public int currbroads;
 
 	CarInsideRadio broadcastui;
-	bool ischangeing = false;
+	bool isChanging = false;
 
     public Text musicName;
 	bool isPlayAnim = false;
 
 	public void ChangeBroadcast()
     {
-        if(ischangeing)
+        if(isChanging)
         {
             return;
         }
         currbroads++;
-		ischangeing = true;
+		isChanging = true;
 
         if (broadcastui)
         {
@@ -50,7 +50,7 @@ public class BroadcastScript : MonoBehaviour
             isPlayAnim = true;
             musicName.GetComponent<UITween>().Show();
 		}
-		ischangeing = false;
+		isChanging = false;
         MasterAudio.StartPlaylist(bgmName[currbroads]);
 
 	}
@@ -58,12 +58,12 @@ public class BroadcastScript : MonoBehaviour
 	void Start ()
     {
         currbroads = Random.Range(0, bgmName.Length -1);
-        Invoke("StartBrodcast", 1.0f);
+        Invoke("StartBroadcast", 1.0f);
         musicName.text = "Music" + (currbroads+1);
     }
 
 
-	void StartBrodcast()
+	void StartBroadcast()
 	{
         broadcastui = FindObjectOfType<CarInsideRadio>();
 		

@@ -300,10 +300,10 @@ public class CarParkGameRule : MonoBehaviour
         }
         //===================================
         FreshGoodCount(null);
-        StartCoroutine(DetactTime());
+        StartCoroutine(DetectTime());
     }
 
-    IEnumerator DetactTime()
+    IEnumerator DetectTime()
     {
         s1Time = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).g1st;
         s2Time = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).g2st;

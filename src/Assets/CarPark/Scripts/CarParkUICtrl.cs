@@ -175,7 +175,7 @@ public class CarParkUICtrl : MonoBehaviour
 
     void Update()
     {
-        FreashTime();
+        FreshTime();
         FreshSpeed();
     }
 
@@ -192,19 +192,19 @@ public class CarParkUICtrl : MonoBehaviour
     public string GetTimeString(float mtime)
     {
 
-        int minu = (int)(mtime / 60);
-        int mmsecend = (int)(mtime - (minu * 60));
-        return minu.ToString("00") + ":" + mmsecend.ToString("00");
+        int minutes = (int)(mtime / 60);
+        int seconds = (int)(mtime - (minutes * 60));
+        return minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     /// <summary>
     /// Freshs the time.
     /// </summary>
-    void FreashTime()
+    void FreshTime()
     {
-        int minu = (int)(gameRule.time / 60);
-        int mmsecend = (int)(gameRule.time - (minu * 60));
-        gameTimeText.text = minu.ToString("00") + ":" + mmsecend.ToString("00");
+        int minutes = (int)(gameRule.time / 60);
+        int seconds = (int)(gameRule.time - (minutes * 60));
+        gameTimeText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 	/// <summary>
 	/// FreshSpeed

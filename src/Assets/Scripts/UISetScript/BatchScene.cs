@@ -8,10 +8,10 @@ public class BatchScene : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        Invoke("wait", 0.5f);
+        Invoke("Batch", 0.5f);
 	}
 
-    void wait()
+    void Batch()
     {
         StaticBatchingUtility.Combine(gameObject);
 
