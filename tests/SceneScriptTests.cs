@@ -116,7 +116,7 @@ public class SceneScriptTests
         door.triggerLayer = LayerMask.GetMask("Bus");
         door.closetime = 0.5f;
         Collider other = Make<Collider>("Other"), bus = Make<Collider>("Bus");
-        bus.gameObject.layer = 8;
+        bus.gameObject.layer = LayerMask.NameToLayer("Bus");
         bus.transform.position = new Vector3(10, 0, 0);
         Host.Frame();
         Assert.False(door.openanim.gameObject.activeSelf);
